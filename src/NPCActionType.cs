@@ -1,0 +1,15 @@
+/// <summary>
+/// Behaviours an NPC can perform.
+/// </summary>
+public enum NPCActionType
+{
+	None,
+	Attack,
+	Duck,
+	Jump,
+	MoveNextStation,
+	Pause,
+	Random,
+	Taunt,
+	WaitVisible
+}

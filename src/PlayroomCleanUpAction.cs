@@ -1,0 +1,7 @@
+/// <summary>
+/// Adds nothing to AbstractAction.
+/// </summary>
+public class PlayroomCleanUpAction : AbstractAction {
+    public PlayroomCleanUpAction() {
+    }
+}

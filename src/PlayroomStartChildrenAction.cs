@@ -1,0 +1,7 @@
+/// <summary>
+/// Adds nothing to AbstractAction.
+/// </summary>
+public class PlayroomStartChildrenAction : AbstractAction {
+    public PlayroomStartChildrenAction() {
+    }
+}
