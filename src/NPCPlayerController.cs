@@ -83,8 +83,7 @@ public class NPCPlayerController : AbstractPlayerController {
             PlayerControllerStateEventType.DuckRequest.ToString(),
             PlayerControllerStateType.Ducking.ToString()
         );
-        // No Jumping or Sleeping state is added here, so these two requests lead to no state this
-        // controller has.
+        // No Sleeping state is added here: nothing sends a computer player a SleepRequest.
         defaultState.AddTransition(
             PlayerControllerStateEventType.JumpRequest.ToString(),
             PlayerControllerStateType.Jumping.ToString()
@@ -205,6 +204,17 @@ public class NPCPlayerController : AbstractPlayerController {
         tauntState.actionPlayer.AddAction(CallEventAction.Create(tauntState, PlayerAnimatorStateEventType.ActionComplete.ToString()));
         AddState(tauntState);
 		
+		//////////////////////////////////////////
+        // JUMP
+        IState jumpingState = PlayerControllerState.Create(PlayerControllerStateType.Jumping, this);
+        jumpingState.AddTransition(
+            PlayerControllerStateEventType.ActionComplete.ToString(),
+            PlayerControllerStateType.Default.ToString()
+        );
+        jumpingState.actionPlayer.AddAction(GameObjectJumpAction.Create(gameObject));
+        jumpingState.actionPlayer.AddAction(CallEventAction.Create(jumpingState, PlayerAnimatorStateEventType.ActionComplete.ToString()));
+        AddState(jumpingState);
+
 		//////////////////////////////////////////
         // WAIT
         IState waitState = PlayerControllerState.Create(PlayerControllerStateType.Waiting, this);
