@@ -87,8 +87,11 @@ public class AbstractPlayerAnimator : SimpleStateGameObject {
         OnStateChange(stateType);
     }
     
+    /// <summary>
+    /// An attack leaves a duck: the keyboard's Fire1 while Fire2 is held.
+    /// </summary>
     public virtual void Attack() {
-        if (IsState(PlayerAnimatorStateType.Default)) {
+        if (IsState(PlayerAnimatorStateType.Default) || IsState(PlayerAnimatorStateType.Ducking)) {
             AudioManager.PlayClipAtPosition(_playerContainer.soundThrow, transform.position);
             ChangeState(PlayerAnimatorStateType.Attacking);
         }

@@ -19,8 +19,8 @@ public class HealthMeterController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only a drop in health updates the meter and plays a sound; a rise leaves lastHealth stale,
-	/// so the next drop is measured from the old value.
+	/// A drop in health updates the meter and plays a sound; a rise, as health is restored before a
+	/// level, updates the meter only.
 	/// </summary>
 	void FixedUpdate () 
 	{
@@ -37,6 +37,11 @@ public class HealthMeterController : MonoBehaviour
 					AudioManager.PlayClipAtPosition(localPlayer.soundNearDeath, gameObject.transform.position);
 				else
 					AudioManager.PlayClipAtPosition(localPlayer.soundDeath, gameObject.transform.position);	
+			}
+			else
+			{
+				lastHealth = localPlayer.health;
+				SetActiveGameObject();
 			}
 		}	
 	}

@@ -42,12 +42,13 @@ public class MenuHintController : MonoBehaviour {
 
 
 	public void Hide() {
+		this.elapsedHintTime = 0;
+
 		if (!this.isShowing) {
 			return;
 		}
 		
 		this.isShowing = false;
-		this.elapsedHintTime = 0;
 
 		this.animator.SetBool ("isShowing", this.isShowing);
 	}

@@ -69,10 +69,10 @@ public class PlayerControllerMoveToStationAction : AbstractAction {
 
 	    if (_playerController.playerContainer.rotateTarget != null) {
             float distanceToTarget = Vector3.Distance(_playerController.playerContainer.transform.position, _playerController.playerContainer.rotateTarget.position);
-            // Already standing on the target: no turn is needed, so the action ends while
-            // isTargetReached is still false.
+            // Already standing on the target: no turn is needed, and the player keeps its claim.
             if (distanceToTarget < minTargetDistance) {
                 _playerController.playerContainer.rotateTarget = null;
+                isTargetReached = true;
                 Stop();
             } else {
                 Vector3 lookVector = _playerController.playerContainer.rotateTarget.position - _playerController.playerContainer.transform.position;
