@@ -112,7 +112,7 @@ public class MenuGameOverController : MonoBehaviour {
 
 	private void BroadcastComplete() {
 		// Guards against the touch and the timeout both completing, so ClickHandler fires at most
-		// once.
+		// once; a touch before anyone listens leaves the timeout to end the screen.
 		if (isComplete) {
 			return;
 		}
@@ -120,8 +120,8 @@ public class MenuGameOverController : MonoBehaviour {
 		GenericEventArgs args = new GenericEventArgs("clicked");
 		if (ClickHandler != null) {
 			ClickHandler (null, args);
+			
+			isComplete = true;
 		}
-		
-		isComplete = true;
 	}
 }
