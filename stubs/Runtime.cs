@@ -70,7 +70,6 @@ namespace UnityEngine
 		public static bool GetButtonUp(string buttonName) { return ups.Contains("b:" + buttonName); }
 		public static bool GetMouseButtonDown(int button) { return downs.Contains("m:" + button); }
 		public static bool GetMouseButtonUp(int button) { return ups.Contains("m:" + button); }
-		public static bool GetMouseButton(int button) { return held.Contains("m:" + button); }
 		public static bool anyKeyDown { get { return downs.Count > 0; } }
 		public static Vector3 mousePosition { get { return mouse; } }
 	}

@@ -8,13 +8,13 @@ using Xunit;
 // Jobs 8 to 10: a level to its end, the results screen and the game-over screen.
 public class LevelTests
 {
-	public static bool Playing(string clip)
+	internal static bool Playing(string clip)
 	{
 		return Object.FindObjectsOfType<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip);
 	}
 
 	// Starts the game and swipes down on the menu's middle card, level 1, once the menu listens.
-	public static void ToLevel1(GameData saved = null)
+	internal static void ToLevel1(GameData saved = null)
 	{
 		World.Start(saved ?? World.Returning());
 		World.ToState(GameManagerStateType.MainMenuState);
@@ -25,12 +25,12 @@ public class LevelTests
 		World.Until(() => Playing("Theme_001"));
 	}
 
-	public static PlayerContainer Npc()
+	internal static PlayerContainer Npc()
 	{
 		return Object.FindObjectsOfType<PlayerContainer>().First(p => !p.isLocalPlayer);
 	}
 
-	public static GameData Saved()
+	internal static GameData Saved()
 	{
 		using (FileStream file = File.OpenRead(World.SavePath)) {
 			return (GameData)new BinaryFormatter().Deserialize(file);

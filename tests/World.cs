@@ -26,7 +26,11 @@ public static class World
 	public static void Start(GameData saved = null)
 	{
 		Host.NewWorld();
-		Host.persistentDataPath = Path.Combine(Path.GetTempPath(), "snowball-tests", Guid.NewGuid().ToString("N"));
+		string saves = Path.Combine(Path.GetTempPath(), "snowball-tests");
+		if (Directory.Exists(saves)) {
+			Directory.Delete(saves, true);
+		}
+		Host.persistentDataPath = Path.Combine(saves, Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Host.persistentDataPath);
 		if (saved != null) {
 			using (FileStream file = File.Create(SavePath)) {
