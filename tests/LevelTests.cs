@@ -17,12 +17,8 @@ public class LevelTests
 	internal static void ToLevel1(GameData saved = null)
 	{
 		World.Start(saved ?? World.Returning());
-		World.ToState(GameManagerStateType.MainMenuState);
-		World.Until(() => Playing("Theme_002"));
-		Commands.Look(0, 0);
-		Commands.Swipe("down");
-		World.ToState(GameManagerStateType.PlayLevelState);
-		World.Until(() => Playing("Theme_001"));
+		Play.ToMenu();
+		Play.Pick();
 	}
 
 	internal static PlayerContainer Npc()

@@ -14,8 +14,7 @@ public class PartsTests
 	static void Menu()
 	{
 		World.Start(World.Returning());
-		World.ToState(GameManagerStateType.MainMenuState);
-		World.Until(() => LevelTests.Playing("Theme_002"));
+		Play.ToMenu();
 	}
 
 	static ActionPlayer Run(params IAction[] actions)
