@@ -14,8 +14,16 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string saves = Environment.GetEnvironmentVariable("SNOWBALL_SAVES");
-		if (args.Length == 2 && args[0] == "--saves") {
-			saves = args[1];
+		string[] controllers = { "Keyboard", "Mouse", "Oculus" };
+		for (int i = 0; i < args.Length; i += 2) {
+			if (i + 1 < args.Length && args[i] == "--saves") {
+				saves = args[i + 1];
+			} else if (i + 1 < args.Length && args[i] == "--controller" && Array.IndexOf(controllers, args[i + 1]) >= 0) {
+				Scenes.LocalController = Enum.Parse<PlayerControllerType>(args[i + 1]);
+			} else {
+				Console.Error.WriteLine("usage: example [--saves DIR] [--controller Keyboard|Mouse|Oculus]");
+				return 2;
+			}
 		}
 		if (string.IsNullOrEmpty(saves)) {
 			saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "snowball");
@@ -72,8 +80,11 @@ public static class Commands
 			Touch(Direction(words[1]));
 		} else if (command == "press/2") {
 			Press(words[1]);
-		} else if (command == "axis/3" && Number(words[2], out value)) {
-			Host.SetAxis(words[1], value);
+		} else if (command == "press/3" && Number(words[2], out value)) {
+			Hold(words[1], value);
+		} else if (words[0] == "axis" && words.Length >= 3 && Number(words[words.Length - 1], out value)) {
+			// the value is the last word; the axis name, such as "Mouse X", is every word between
+			Host.SetAxis(string.Join(" ", words, 1, words.Length - 2), value);
 		} else if (command == "look/3" && Number(words[1], out value) && Number(words[2], out pitch)) {
 			Look(value, pitch);
 		} else {
@@ -128,6 +139,17 @@ public static class Commands
 	}
 
 	/// <summary>
+	/// Holds a button down for the given seconds of frames, then releases it.
+	/// </summary>
+	public static void Hold(string button, float seconds)
+	{
+		Host.SetButton(button, true);
+		Wait(seconds);
+		Host.SetButton(button, false);
+		Frame();
+	}
+
+	/// <summary>
 	/// Turns the head: yaw to the right and pitch downwards, in degrees, from looking straight ahead.
 	/// </summary>
 	public static void Look(float yaw, float pitch)
@@ -155,7 +177,8 @@ public static class Commands
 
 /// <summary>
 /// Prints, a line each and as it happens, what a player would see and hear: scenes, the GameManager's
-/// states, texts and cards shown, results, sounds, health, and the save file when it is written.
+/// states, texts and cards shown, results, sounds, health, the local player's place and facing, the
+/// menu hint, and the save file when it is written.
 /// </summary>
 public class Watcher
 {
@@ -197,6 +220,18 @@ public class Watcher
 		foreach (AbstractPlayerContainer player in UnityEngine.Object.FindObjectsOfType<AbstractPlayerContainer>()) {
 			Show(visible, player, "health: " + player.gameName + " " + player.health);
 		}
+		if (GameManager.Instance != null && GameManager.Instance.localPlayerContainer != null) {
+			// the body, not the head: to whole metres and 5 degrees
+			Transform you = GameManager.Instance.localPlayerContainer.transform;
+			Show(visible, you, "place: x " + Round(you.position.x, 1) + ", z " + Round(you.position.z, 1)
+				+ ", facing " + Round(you.eulerAngles.y, 5) % 360);
+		}
+		foreach (MenuHintController hint in UnityEngine.Object.FindObjectsOfType<MenuHintController>()) {
+			bool showing = hint.GetComponent<Animator>().GetBool("isShowing");
+			if (showing || shown.ContainsKey(hint)) {
+				Show(visible, hint, "menu hint: " + (showing ? "shown" : "hidden"));
+			}
+		}
 		foreach (object gone in new List<object>(shown.Keys)) {
 			if (!visible.Contains(gone)) {
 				shown.Remove(gone);
@@ -210,6 +245,11 @@ public class Watcher
 			}
 			saved = File.GetLastWriteTimeUtc(path);
 		}
+	}
+
+	static int Round(float value, int step)
+	{
+		return (int)Math.Round(value / step) * step;
 	}
 
 	static string Describe(MenuItemController card)

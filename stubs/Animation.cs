@@ -35,6 +35,7 @@ namespace UnityEngine
 			Play(name + "=" + value, false);
 		}
 
+		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
 

@@ -121,7 +121,7 @@ public class PartsTests
 		World.Start();
 		Assert.Equal(Scenes.First, Application.loadedLevelName);
 		World.Until(() => Application.loadedLevelName == Scenes.Main);
-		Assert.InRange(Time.time, 1f, 1.1f);
+		Assert.InRange(Time.time, 0.5f, 0.6f);
 		GameManager game = World.Game;
 		CameraFadeController fade = game.cameraFadeController;
 		World.Until(() => Application.loadedLevelName == "tutorial");

@@ -128,13 +128,13 @@ public class PlayerTests
 		Assert.Equal(new[] { you }, npc.enemies);
 		World.Until(() => station.occupant == npc && Vector3.Distance(npc.transform.position, station.transform.position) <= 0.01f);
 
+		World.Until(() => State(npc) == "Taunting");
 		World.Until(() => State(npc) == "Attacking");
 		Vector3 look = you.transform.position - npc.transform.position;
 		float yaw = Mathf.Atan2(look.z, look.x) * -Mathf.Rad2Deg - 90f;
 		Assert.InRange(((npc.transform.eulerAngles.y - yaw) % 360f + 540f) % 360f - 180f, -0.2f, 0.2f);
 		World.Until(() => Snowballs().Any(ball => ball.sender == npc.gameObject), 1f);
 		World.Until(() => State(npc) == "Ducking");
-		World.Until(() => State(npc) == "Taunting");
 		World.Until(() => npc.transform.position.y > 0.05f);
 		World.Until(() => npc.transform.position.y == 0f && State(npc) == "Default", 1f);
 	}

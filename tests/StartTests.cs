@@ -97,6 +97,31 @@ public class StartTests
 	}
 
 	[Fact]
+	public void Start_PicksTheController_HoldsButtons_TakesAxisNames_PrintsPlaceAndHint()
+	{
+		World.Start(World.Returning());
+		string saves = Application.persistentDataPath;
+		try {
+			string keyboard = Run("wait 7\npress Fire1\nwait 12\naxis Vertical 1\nwait 1\naxis Vertical 0\npress Fire1\nwait 2\npress Fire2 12\nwait 2\n",
+				"--controller", "Keyboard", "--saves", saves);
+			Assert.Contains("place: x 0, z -2, facing 0", keyboard);
+			Assert.Contains("health: Snowy1 2", keyboard);
+			Assert.Contains("sound: Block_001", keyboard);
+			Assert.DoesNotContain("health: You 2", keyboard);
+
+			string mouse = Run("wait 11\nswipe right\naxis Mouse X 1\nwait 0.1\npress Jump\n", "--saves", saves, "--controller", "Mouse");
+			Assert.Contains("menu hint: shown", mouse);
+			Assert.Contains("menu hint: hidden", mouse);
+			Assert.Contains("place: x 0, z 0, facing 30", mouse);
+			Assert.Contains("sound: Throw_001", mouse);
+			Assert.Equal(2, Program.Main(new[] { "--controller", "NPC" }));
+		}
+		finally {
+			Scenes.LocalController = PlayerControllerType.Oculus;
+		}
+	}
+
+	[Fact]
 	public void StartUp_SavedDataOfAnotherVersion_GivesDefaults()
 	{
 		GameData old = World.Returning();
@@ -293,5 +318,25 @@ public class StartTests
 		Play.ToScene("level_02");
 		Assert.Equal(3, you.health);
 		Assert.Equal(1, World.Game.currentLevelIndex);
+	}
+
+	/// <summary>
+	/// Runs the start with the given input and options; what it printed.
+	/// </summary>
+	static string Run(string input, params string[] args)
+	{
+		TextReader consoleIn = System.Console.In;
+		TextWriter consoleOut = System.Console.Out;
+		StringWriter output = new StringWriter();
+		System.Console.SetIn(new StringReader(input));
+		System.Console.SetOut(output);
+		try {
+			Assert.Equal(0, Program.Main(args));
+		}
+		finally {
+			System.Console.SetIn(consoleIn);
+			System.Console.SetOut(consoleOut);
+		}
+		return output.ToString();
 	}
 }
