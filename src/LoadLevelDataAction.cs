@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using UnityEngine;
@@ -19,12 +21,22 @@ public class LoadLevelDataAction : AbstractAction
         if (File.Exists(Application.persistentDataPath + "/userGameData.gd"))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/userGameData.gd", FileMode.Open);
-            data = (GameData)formatter.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/userGameData.gd", FileMode.Open))
+            {
+                try
+                {
+                    data = (GameData)formatter.Deserialize(file);
+                }
+                catch (SerializationException)
+                {
+                }
+                catch (InvalidCastException)
+                {
+                }
+            }
         }
 
-        //If loaded data exists, but the version doesn't match current use default data
+        //If no data could be loaded (none saved, or a file that doesn't read as GameData), or its version doesn't match current, use default data
         if (data == null || data.version != _gameManager.defaultGameData.version)
         {
             data = _gameManager.defaultGameData;

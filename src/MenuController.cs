@@ -391,6 +391,11 @@ public class MenuController : MonoBehaviour {
 	}
 
 	private void HandleTouchHandler (object sender, EventArgs e) {
+		// Touches, like the gamepad in Update, are ignored while the carousel is animating.
+		if (_isMoving) {
+			return;
+		}
+
 		TouchpadManager.TouchArgs touchArgs = e as TouchpadManager.TouchArgs;
 
 		if (touchArgs.TouchType == TouchpadManager.TouchEvent.Right) {

@@ -115,12 +115,10 @@ public class MenuGridController : MonoBehaviour {
 		for(int i = 0; i < _menuItemControllers.Length; i++) {
 			MenuItemController menuItemController = _menuItemControllers[i];
 			
-			// Returns rather than continuing, so this item and any later ones keep their Awake
-			// state, which is hidden. This holds only if the list is not longer than it was on the
-			// previous draw.
+			// Items past the end of the list are hidden, also those that an earlier, longer list showed.
 			if (_levelDatas.Count < i+1) {
 				menuItemController.gameObject.SetActive(false);
-				return;
+				continue;
 			}
 			else {
 				menuItemController.gameObject.SetActive(true);

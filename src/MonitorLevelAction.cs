@@ -3,8 +3,8 @@ using UnityEngine;
 public class MonitorLevelAction : AbstractAction
 {
     private GameManager _gameManager;
-    private string _completeEventName = string.Empty;
-    private string _failEventName = string.Empty;
+    private string _completeEventName;
+    private string _failEventName;
 	
 	private LevelScoreData levelScoreData = new LevelScoreData();
 	

@@ -59,9 +59,8 @@ public class PlayerControllerFindEnemyAction : AbstractAction {
 		angle -= 90;
 		Quaternion toRotation = Quaternion.AngleAxis(angle, Vector3.up);
 		
-		// The yaw difference is not wrapped, so 359.9 against 0.1 counts as 359.8 apart and the
-		// check fails near the 0/360 seam.
-		float anglediff = Mathf.Abs(_playerController.playerContainer.GetComponent<Rigidbody>().transform.rotation.eulerAngles.y - toRotation.eulerAngles.y);
+		// The yaw difference is wrapped, so 359.9 against 0.1 counts as 0.2 apart.
+		float anglediff = Mathf.Abs(Mathf.DeltaAngle(_playerController.playerContainer.GetComponent<Rigidbody>().transform.rotation.eulerAngles.y, toRotation.eulerAngles.y));
 		
 		// A tolerance of 0.2 degrees; the success event fires before Stop so the state machine
 		// sees it while this action is still current.

@@ -82,7 +82,7 @@ public class PlayerControllerMoveToStationAction : AbstractAction {
                 angle -= 90;
                 Quaternion toRotation = Quaternion.AngleAxis(angle, Vector3.up);
                 
-                float anglediff = Mathf.Abs(_playerController.playerContainer.GetComponent<Rigidbody>().transform.rotation.eulerAngles.y - toRotation.eulerAngles.y);
+                float anglediff = Mathf.Abs(Mathf.DeltaAngle(_playerController.playerContainer.GetComponent<Rigidbody>().transform.rotation.eulerAngles.y, toRotation.eulerAngles.y));
                 // The turn must line up within 0.001 degrees before the rotate target is handed
                 // over to translation.
                 if (anglediff <= 0.001f) {

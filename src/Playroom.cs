@@ -29,9 +29,8 @@ public class Playroom : AbstractPlayroomItem {
 
 	public override bool isReady {
 		get {
-			// Throws if no playroom state is current, since the cast result is used without a
-			// check.
-			return _currentPlayroomState.isReady;
+			// Not ready while no playroom state is current.
+			return _currentPlayroomState != null && _currentPlayroomState.isReady;
 		}
 	}
 

@@ -192,6 +192,13 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
+		/// <summary>The shortest turn from current to target, in degrees from -180 to 180.</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = (target - current) % 360f;
+			return delta > 180f ? delta - 360f : delta <= -180f ? delta + 360f : delta;
+		}
+
 		/// <summary>t is clamped to 0..1.</summary>
 		public static float SmoothStep(float from, float to, float t)
 		{

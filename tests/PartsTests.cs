@@ -260,6 +260,8 @@ public class PartsTests
 		MenuItemController[] cards = root.GetComponentsInChildren<MenuItemController>();
 		Assert.Equal(new[] { "Level 1", "Level 2", "Level 3" }, cards.Select(c => c.levelText.text));
 		Assert.Equal(new[] { false, true, true }, cards.Select(c => c.padlock.gameObject.activeSelf));
+		grid.levelDatas = World.Game.gameData.levelDatas.GetRange(0, 1);
+		Assert.Equal(new[] { true, false, false }, cards.Select(c => c.gameObject.activeSelf));
 
 		int selected = 0;
 		EventHandler count = (sender, e) => selected++;
@@ -429,6 +431,7 @@ public class PartsTests
 		items[0].mainGameObject = main;
 		room.SetActive(true);
 		Assert.Equal<AbstractPlayroomItem>(items, playroom.children);
+		Assert.False(playroom.isReady);
 		items[1].AddState(GenericState.Create("Idle"));
 		items[1].HandleEvent(null, new GenericEventArgs("Go"));
 		items[1].SetState("Missing");

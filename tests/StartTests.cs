@@ -122,11 +122,16 @@ public class StartTests
 	}
 
 	[Fact]
-	public void StartUp_SavedDataOfAnotherVersion_GivesDefaults()
+	public void StartUp_SavedDataOfAnotherVersionOrUnreadable_GivesDefaults()
 	{
 		GameData old = World.Returning();
 		old.version = "0.9";
 		World.Start(old);
+		World.ToState(GameManagerStateType.TutorialState);
+		Assert.Same(World.Game.defaultGameData, World.Game.gameData);
+
+		World.Start();
+		File.WriteAllText(World.SavePath, "not a save");
 		World.ToState(GameManagerStateType.TutorialState);
 		Assert.Same(World.Game.defaultGameData, World.Game.gameData);
 	}
@@ -216,6 +221,8 @@ public class StartTests
 		Commands.Swipe("right");
 		Assert.Equal(2, menu.currentIndex);
 		Assert.Contains("Beep_002", Play.Heard);
+		Commands.Swipe("right");
+		Assert.Equal(2, menu.currentIndex);
 		Assert.False(Play.HintShowing());
 		Commands.Wait(1.2f);
 		Assert.Equal("Level 2", Play.Card(2).levelText.text);
