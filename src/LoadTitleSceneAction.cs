@@ -35,11 +35,11 @@ public class LoadTitleSceneAction : AbstractAction
 			
 			//retrieve the title controller from the GameObject
 			GameObject canvasGameObject = GameObject.FindGameObjectWithTag("Canvas");
-			TitleController _titleController = canvasGameObject.GetComponent<TitleController>();
+			TitleController titleController = canvasGameObject.GetComponent<TitleController>();
 			
 			//update the title
-			if (_titleController != null)
-				_titleController.SetText(titleText);
+			if (titleController != null)
+				titleController.SetText(titleText);
 			
 			//for the level title page, reset orientation based on the position of the camera
 			OVRManager.display.RecenterPose();

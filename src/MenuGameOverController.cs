@@ -52,7 +52,7 @@ public class MenuGameOverController : MonoBehaviour {
 	/// Update is called once per frame
 	/// </summary>
 	void Update () {
-		HighlightMenuItem (IsMenuitemCollided);
+		HighlightMenuItem (IsMenuItemCollided);
 	}
 
 	void FixedUpdate() {
@@ -63,7 +63,7 @@ public class MenuGameOverController : MonoBehaviour {
 		}
 	}
 	
-	private bool IsMenuitemCollided {
+	private bool IsMenuItemCollided {
 		get {
 			RaycastHit hit = _crosshair.GetRaycastHit();
 			return hit.collider == menuItemCollider;
@@ -100,7 +100,7 @@ public class MenuGameOverController : MonoBehaviour {
 	private void HandleTouchHandler (object sender, EventArgs e) {
 		TouchpadManager.TouchArgs touchArgs = e as TouchpadManager.TouchArgs;
 
-		if (touchArgs.TouchType == TouchpadManager.TouchEvent.Down && IsMenuitemCollided) {
+		if (touchArgs.TouchType == TouchpadManager.TouchEvent.Down && IsMenuItemCollided) {
 			AudioManager.PlayClipAtPosition (clickClipName, gameObject.transform.position);
 
 			// Unsubscribes at once so further touches cannot fire the event again.

@@ -8,9 +8,9 @@ using UnityEngine;
 public class MenuResultFinishAction : AbstractAction {
 	public static MenuResultFinishAction Create(MenuResult menuResult)
 	{
-		MenuResultFinishAction r = new MenuResultFinishAction();
-		r._menuResult = menuResult;
-		return r;
+		MenuResultFinishAction action = new MenuResultFinishAction();
+		action._menuResult = menuResult;
+		return action;
 	}
 
 	private MenuResult _menuResult;

@@ -6,9 +6,9 @@ using UnityEngine;
 public class MenuResultInitAction : AbstractAction {
 	public static MenuResultInitAction Create(MenuResult menuResult)
 	{
-		MenuResultInitAction r = new MenuResultInitAction();
-		r._menuResult = menuResult;
-		return r;
+		MenuResultInitAction action = new MenuResultInitAction();
+		action._menuResult = menuResult;
+		return action;
 	}
 
 	private MenuResult _menuResult;

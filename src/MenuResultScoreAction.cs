@@ -6,10 +6,10 @@ using UnityEngine;
 public class MenuResultScoreAction : AbstractAction {
 	public static MenuResultScoreAction Create(MenuResult menuResult, LevelScoreType scoreType)
 	{
-		MenuResultScoreAction r = new MenuResultScoreAction();
-		r._menuResult = menuResult;
-		r._scoreType = scoreType;
-		return r;
+		MenuResultScoreAction action = new MenuResultScoreAction();
+		action._menuResult = menuResult;
+		action._scoreType = scoreType;
+		return action;
 	}
 
 	private MenuResult _menuResult;

@@ -63,9 +63,9 @@ public class MonitorLevelAction : AbstractAction
 		_music = AudioManager.PlayClipAtPosition("Theme_001", _gameManager.localPlayerContainer.transform.position);
 		AudioManager.SetVolume(AudioManager.DEFAULT_VOLUME);
 		
-		Collider _playerCollider = _gameManager.localPlayerContainer.GetComponent<Collider>();
-		if(_playerCollider != null)
-			_playerCollider.enabled = true;
+		Collider playerCollider = _gameManager.localPlayerContainer.GetComponent<Collider>();
+		if(playerCollider != null)
+			playerCollider.enabled = true;
     }
 
     protected override void OnStop()
