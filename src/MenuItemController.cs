@@ -51,7 +51,7 @@ public class MenuItemController : MonoBehaviour {
 
 			// Level 0 or below is the "How To Play" card, shown in a font 3 points smaller.
 			if (_level > 0) {
-				this.levelTextString = "Level " + _level.ToString();;
+				this.levelTextString = "Level " + _level.ToString();
 				this.levelTextFontSize = this.defaultLevelTextFontSize;
 			}
 			else {

@@ -205,7 +205,7 @@ public class MenuResult : MonoBehaviour, IEventHandler, IStateManager
 		crosshairObject.AddComponent<Crosshair3D>();
 		// The OVR camera rig is looked up once here; if the scene has none, cameraController stays
 		// null.
-		crosshair = (Crosshair3D) crosshairObject.GetComponent<Crosshair3D>();
+		crosshair = crosshairObject.GetComponent<Crosshair3D>();
 		
 		// camera controller
 		crosshair.cameraController = (OVRCameraRig) FindObjectOfType(typeof(OVRCameraRig));

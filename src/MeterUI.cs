@@ -38,8 +38,7 @@ public class MeterUI : MonoBehaviour
 				elapsedTime = 0f;
 				// Duration scales with distance: at speed 2, filling from 0 to 0.5 takes 1 second.
 				// A shrinking change gives a negative duration, which is raised to minSpeed.
-				float fullScalePercentage = animScaleX / 1f;
-				duration = speed * fullScalePercentage;
+				duration = speed * animScaleX;
 				if (duration < minSpeed)
 				{
 					duration = minSpeed;

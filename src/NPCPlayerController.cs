@@ -25,22 +25,21 @@ public class NPCPlayerController : AbstractPlayerController {
     public NPCStation currentNPCStation {
         get { return _currentNPCStation; }
         set {
-            NPCStation aNPCStation = value;
             // No null check: assigning null when a station is already held throws on the next
             // line.
-            if ( _currentNPCStation != aNPCStation) {
+            if ( _currentNPCStation != value) {
                 // assign to station until released
-                if (aNPCStation.occupant == null || aNPCStation.occupant == playerContainer) {
+                if (value.occupant == null || value.occupant == playerContainer) {
                     // The previous station is remembered but not released here; the move action
                     // releases it once the player is more than 1 unit away.
                     if(_currentNPCStation != null) lastNPCStation = _currentNPCStation;
-                    _currentNPCStation = aNPCStation;
+                    _currentNPCStation = value;
 
                     // work w/ player
-                    aNPCStation.occupant = playerContainer;
+                    value.occupant = playerContainer;
                     
                     // populate with the stations full action deck
-                    _actionDeck = new List<NPCActionType>(aNPCStation.actionDeck);
+                    _actionDeck = new List<NPCActionType>(value.actionDeck);
                     actionDeckIndex = 0;
                 }
             }

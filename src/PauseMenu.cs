@@ -34,26 +34,24 @@ public class PauseMenu : MonoBehaviour
 		mainMenuText.color = defaultTextColor;
 		
 		Collider hitCollider = hit.collider;
+		if (hitCollider == continueCollider)
 		{
-			if (hitCollider == continueCollider)
-			{
-				highlightedButton = PauseMenuButton.continueButton;
-				continueText.color = highlightTextColor;
-			}
-			else if (hitCollider == restartCollider)
-			{
-				highlightedButton = PauseMenuButton.restartButton;
-				restartText.color = highlightTextColor;
-			}
-			else if (hitCollider == mainMenuCollider)
-			{
-				highlightedButton = PauseMenuButton.mainMenuButton;
-				mainMenuText.color = highlightTextColor;
-			}
-			else
-			{
-				highlightedButton = PauseMenuButton.none;
-			}
+			highlightedButton = PauseMenuButton.continueButton;
+			continueText.color = highlightTextColor;
+		}
+		else if (hitCollider == restartCollider)
+		{
+			highlightedButton = PauseMenuButton.restartButton;
+			restartText.color = highlightTextColor;
+		}
+		else if (hitCollider == mainMenuCollider)
+		{
+			highlightedButton = PauseMenuButton.mainMenuButton;
+			mainMenuText.color = highlightTextColor;
+		}
+		else
+		{
+			highlightedButton = PauseMenuButton.none;
 		}
 		
 		return highlightedButton;

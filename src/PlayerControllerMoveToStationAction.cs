@@ -18,7 +18,7 @@ public class PlayerControllerMoveToStationAction : AbstractAction {
 	    // The first move picks the nearest free station; later moves pick a random free station
 	    // linked to the current one, or keep the current one.
 	    if (_playerController.currentNPCStation != null) {
-		    station = FindConnectingStation();;
+		    station = FindConnectingStation();
 	    } else {
 		    station = FindNearestStation();
 		    // With every station taken the action returns without stopping, and OnUpdate then
