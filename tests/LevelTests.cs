@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 to 10: a level to its end, the results screen and the game-over screen.
+// A level to its end, the results screen and the game-over screen.
 public class LevelTests
 {
 	internal static bool Playing(string clip)
@@ -55,7 +55,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job8_LevelWonByThrowsIsScoredThenResultsShow()
+	public void LevelWonByThrowsIsScoredThenResultsShow()
 	{
 		ToLevel1();
 		PlayerContainer npc = Npc();
@@ -133,7 +133,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job9_ResultsShowMetersStarsAndUnlockThenTheMenuOpensOnTheNextLevel()
+	public void ResultsShowMetersStarsAndUnlockThenTheMenuOpensOnTheNextLevel()
 	{
 		MenuResult result = ToResults(World.Returning());
 		Assert.Equal("Level 1 Complete!", result.levelText.text);
@@ -192,7 +192,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job10_GameOverEndsOnASwipeDownAtItsCardThenTheMenu()
+	public void GameOverEndsOnASwipeDownAtItsCardThenTheMenu()
 	{
 		MenuGameOverController gameOver = ToGameOver();
 		float shown = Time.time;

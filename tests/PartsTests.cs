@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 11 to 14: saved progress, audio, the scene components, and the actions and states.
+// Saved progress, audio, the scene components, and the actions and states.
 public class PartsTests
 {
 	// A returning user's game, settled on the main menu with its music playing.
@@ -34,7 +34,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job11_SavedProgressIsReadBackAtTheNextStart()
+	public void SavedProgressIsReadBackAtTheNextStart()
 	{
 		Menu();
 		World.Game.gameData.levelDatas[1].isUnlocked = true;
@@ -63,7 +63,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job12_MenuMusicPlaysFromThePoolAndFadesOutOnASelection()
+	public void MenuMusicPlaysFromThePoolAndFadesOutOnASelection()
 	{
 		Menu();
 		AudioSource music = Object.FindObjectsOfType<AudioSource>().First(s => s.isPlaying && s.clip.name == "Theme_002");
@@ -116,7 +116,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job13_SceneComponentsWorkInTheRunningGame()
+	public void SceneComponentsWorkInTheRunningGame()
 	{
 		World.Start();
 		Assert.Equal(Scenes.First, Application.loadedLevelName);
@@ -277,7 +277,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job14_AStateRunsItsActionsInOrderThenFollowsItsTransition()
+	public void AStateRunsItsActionsInOrderThenFollowsItsTransition()
 	{
 		Menu();
 		Commands.Look(90, 0);
